@@ -1,0 +1,18 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Represents an in-app purchase result
+    /// </summary>
+    public interface IInAppPurchaseResult
+    {
+        string ProductId
+        {
+            get;
+        }
+
+        /// <summary>
+        /// Called once the purchase result has been handled.
+        /// </summary>
+        void FinishPurchase();
+    }
+}

@@ -1,0 +1,91 @@
+using UnityEngine;
+
+/// <summary>
+/// Player bullet. It is pushed along its own up axis and removed on touching bricks, a wall or an
+/// enemy.
+/// </summary>
+public class bulletMovePlayer : MonoBehaviour
+{
+    public  GameObject brickDestroyer,node;
+    public enemyTankAI script;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // An impulse is added every frame, so speed keeps growing and how fast it grows depends on
+        // frame rate.
+        gameObject.GetComponent<Rigidbody>().AddForce(transform.up * 0.4f, ForceMode.Impulse);
+    }
+    /// <summary>
+    /// All four branches push along transform.up, so GameManager's direction does not change the
+    /// result.
+    /// </summary>
+    void moveForward()
+    {
+
+
+        if (GameManager.Instance.direction == GameManager.directionEnum.right)
+        {
+            gameObject.GetComponent<Rigidbody>().AddForce(transform.up * 0.4f, ForceMode.Impulse);
+        }
+        else if (GameManager.Instance.direction == GameManager.directionEnum.left)
+        {
+            gameObject.GetComponent<Rigidbody>().AddForce(transform.up * 0.4f, ForceMode.Impulse);
+        }
+        else if (GameManager.Instance.direction == GameManager.directionEnum.down)
+        {
+            gameObject.GetComponent<Rigidbody>().AddForce(transform.up * 0.4f, ForceMode.Impulse);
+        }
+        else if (GameManager.Instance.direction == GameManager.directionEnum.up)
+        {
+            gameObject.GetComponent<Rigidbody>().AddForce(transform.up * 0.4f, ForceMode.Impulse);
+        }
+    }
+    private void OnCollisionEnter(Collision other)
+    {
+        if(other.gameObject.tag== "bricks")
+        {
+            // brickDestroyer is spawned at node and removes the brick it collides with, then
+            // itself.
+            GameObject b = Instantiate(brickDestroyer, node.transform.position, transform.rotation);
+            Destroy(this.gameObject);
+        }
+        if(other.gameObject.tag== "wall")
+        {
+            Destroy(this.gameObject);
+        }
+        if (other.gameObject.tag == "enemy")
+        {
+            script = other.gameObject.GetComponent<enemyTankAI>();
+            // A collision costs the enemy 10 health. A trigger hit costs 40 and also plays the
+            // enemy's AudioSource.
+            script.playerHealth -= 10;
+           
+            Destroy(this.gameObject);
+        }
+    }
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag == "bricks")
+        {
+            GameObject b = Instantiate(brickDestroyer, node.transform.position, transform.rotation);
+            Destroy(this.gameObject);
+        }
+        if (other.gameObject.tag == "wall")
+        {
+            Destroy(this.gameObject);
+        }
+        if (other.gameObject.tag == "enemy")
+        {
+            script = other.gameObject.GetComponent<enemyTankAI>();
+            script.playerHealth -= 40;
+            other.gameObject.GetComponent<AudioSource>().Play();
+            Destroy(this.gameObject);
+        }
+    }
+}
