@@ -41,9 +41,8 @@ namespace UnityEngine
     /// </summary>
     public static class Debug
     {
-        public static readonly string logFile = Path.Combine(Path.GetTempPath(), "Player.log");
-        static readonly Lazy<StreamWriter> log = new Lazy<StreamWriter>(
-            () => new StreamWriter(new FileStream(logFile, FileMode.Create, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true });
+        static readonly Lazy<StreamWriter> log = new Lazy<StreamWriter>(() => new StreamWriter(new FileStream(
+            Path.Combine(Path.GetTempPath(), "Player.log"), FileMode.Create, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true });
 
         public static void Log(object message) => log.Value.WriteLine(message);
 
