@@ -38,9 +38,10 @@ namespace UnityEngine
 
         internal bool Overlaps(Collider other)
         {
+            Vector3 low = min, high = max, otherLow = other.min, otherHigh = other.max;
             for (int axis = 0; axis < 3; axis++)
             {
-                if (min[axis] >= other.max[axis] || other.min[axis] >= max[axis])
+                if (low[axis] >= otherHigh[axis] || otherLow[axis] >= high[axis])
                 {
                     return false;
                 }
@@ -95,9 +96,10 @@ namespace UnityEngine
                 }
                 float enter = 0, exit = nearest;
                 bool inside = true;
+                Vector3 boxLow = box.min, boxHigh = box.max;
                 for (int axis = 0; axis < 3; axis++)
                 {
-                    float from = ray.origin[axis], way = ray.direction[axis], low = box.min[axis], high = box.max[axis];
+                    float from = ray.origin[axis], way = ray.direction[axis], low = boxLow[axis], high = boxHigh[axis];
                     inside &= from > low && from < high;
                     if (Math.Abs(way) < 1e-5f)
                     {
