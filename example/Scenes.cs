@@ -79,7 +79,8 @@ public static class Scenes
     static GameObject Bullet(string tag)
     {
         var bullet = Solid(Make("bullet", tag, 0, 0), 0.2f, 0.2f, true);
-        bullet.AddComponent<Rigidbody>();
+        // The scripts' one impulse of 0.4 sends a bullet of this mass at 8 units a second.
+        bullet.AddComponent<Rigidbody>().mass = 0.05f;
         Make("node", "Untagged", 0, 0.3f, bullet);
         return Prefab(bullet);
     }

@@ -8,14 +8,14 @@ public class bulletMove : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
+		// One impulse when fired, so the speed stays steady while the bullet lives; the push
+		// follows the bullet's own up axis, not any input direction.
+		GetComponent<Rigidbody>().AddForce (transform.up * 0.4f, ForceMode.Impulse);
 	}
 	
 	// Update is called once per frame
 	void Update () {
 	
-		// Impulse is applied every frame, so speed keeps growing while the bullet lives; the push
-		// follows the bullet's own up axis, not any input direction.
-		GetComponent<Rigidbody>().AddForce (transform.up * 0.4f, ForceMode.Impulse);
      }
 
 	void moveForward()

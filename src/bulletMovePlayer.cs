@@ -11,15 +11,14 @@ public class bulletMovePlayer : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        // One impulse when fired: the bullet then flies at a steady speed, whatever the frame rate.
+        gameObject.GetComponent<Rigidbody>().AddForce(transform.up * 0.4f, ForceMode.Impulse);
     }
 
     // Update is called once per frame
     void Update()
     {
-        // An impulse is added every frame, so speed keeps growing and how fast it grows depends on
-        // frame rate.
-        gameObject.GetComponent<Rigidbody>().AddForce(transform.up * 0.4f, ForceMode.Impulse);
+        
     }
     /// <summary>
     /// All four branches push along transform.up, so GameManager's direction does not change the

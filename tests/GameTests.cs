@@ -145,7 +145,11 @@ public class GameTests
     {
         var bullet = Spawn(Scenes.PlayerBullet(), 0, 0);
         var brick = Scenes.Solid(Scenes.Make("brick", "bricks", 0, 2), 1, 1);
-        Scenes.Frames(60);
+        var free = Spawn(bullet, 10, 0).GetComponent<Rigidbody>();
+        Scenes.Frames(1);
+        Vector3 speed = free.velocity;
+        Scenes.Frames(59);
+        Assert.Equal(speed, free.velocity);
         Assert.False(Alive(brick));
         Assert.False(Alive(bullet));
         Assert.Empty(Object.FindObjectsOfType<birckDestroyer>());
@@ -177,7 +181,11 @@ public class GameTests
         Scenes.Frames(1);
         var hit = Spawn(manager.enemyTank.GetComponent<enemyTankAI>().bullet, 0, -2, 180);
         var miss = Spawn(manager.enemyTank.GetComponent<enemyTankAI>().bullet, 2, -2, 180);
-        Scenes.Frames(30);
+        var free = Spawn(manager.enemyTank.GetComponent<enemyTankAI>().bullet, 20, 0).GetComponent<Rigidbody>();
+        Scenes.Frames(1);
+        Vector3 speed = free.velocity;
+        Scenes.Frames(29);
+        Assert.Equal(speed, free.velocity);
         Assert.Equal(90, manager.playerHealth);
         Assert.True(manager.player.GetComponent<AudioSource>().isPlaying);
         Assert.False(Alive(hit) || Alive(miss));
