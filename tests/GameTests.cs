@@ -143,9 +143,10 @@ public class GameTests
     [Fact]
     public void PlayerBulletBreaksABrick()
     {
-        var bullet = Spawn(Scenes.PlayerBullet(), 0, 0);
+        var prefab = Scenes.PlayerBullet();
+        var bullet = Spawn(prefab, 0, 0);
         var brick = Scenes.Solid(Scenes.Make("brick", "bricks", 0, 2), 1, 1);
-        var free = Spawn(bullet, 10, 0).GetComponent<Rigidbody>();
+        var free = Spawn(prefab, 10, 0).GetComponent<Rigidbody>();
         Scenes.Frames(1);
         Vector3 speed = free.velocity;
         Scenes.Frames(59);
@@ -179,9 +180,10 @@ public class GameTests
     {
         var manager = Scenes.Level(0);
         Scenes.Frames(1);
-        var hit = Spawn(manager.enemyTank.GetComponent<enemyTankAI>().bullet, 0, -2, 180);
-        var miss = Spawn(manager.enemyTank.GetComponent<enemyTankAI>().bullet, 2, -2, 180);
-        var free = Spawn(manager.enemyTank.GetComponent<enemyTankAI>().bullet, 20, 0).GetComponent<Rigidbody>();
+        var prefab = manager.enemyTank.GetComponent<enemyTankAI>().bullet;
+        var hit = Spawn(prefab, 0, -2, 180);
+        var miss = Spawn(prefab, 2, -2, 180);
+        var free = Spawn(prefab, 20, 0).GetComponent<Rigidbody>();
         Scenes.Frames(1);
         Vector3 speed = free.velocity;
         Scenes.Frames(29);
