@@ -245,7 +245,7 @@ public class UiControl : MonoBehaviour
     {
         // Re-collects every loaded AudioSource on each call, so sources added since the last frame
         // are included.
-        allAudioSource = GameObject.FindObjectsOfType<AudioSource>() as AudioSource[];
+        allAudioSource = GameObject.FindObjectsOfType<AudioSource>();
         if (PlayerPrefs.GetInt("_sound") == 1)
         {
             for (int i = 0; i < allAudioSource.Length; i++)

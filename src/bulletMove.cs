@@ -44,7 +44,7 @@ public class bulletMove : MonoBehaviour {
 	{
 		if (other.gameObject.tag == "bricks") {
 			// The effect spawns at node's position, so node must be assigned or this throws.
-			var exp = Instantiate (brickDestroyer, node.transform.position, transform.rotation) as GameObject;
+			Instantiate (brickDestroyer, node.transform.position, transform.rotation);
 			Destroy (gameObject);
 		}
 		
@@ -66,7 +66,7 @@ public class bulletMove : MonoBehaviour {
 	void OnTriggerEnter(Collider other)
 	{
 		if (other.gameObject.tag == "bricks") {
-						var exp = Instantiate (brickDestroyer, node.transform.position, transform.rotation) as GameObject;
+						Instantiate (brickDestroyer, node.transform.position, transform.rotation);
 						Destroy (gameObject);
 				}
 		

@@ -51,7 +51,7 @@ public class bulletMovePlayer : MonoBehaviour
         {
             // brickDestroyer is spawned at node and removes the brick it collides with, then
             // itself.
-            GameObject b = Instantiate(brickDestroyer, node.transform.position, transform.rotation);
+            Instantiate(brickDestroyer, node.transform.position, transform.rotation);
             Destroy(this.gameObject);
         }
         if(other.gameObject.tag== "wall")
@@ -72,7 +72,7 @@ public class bulletMovePlayer : MonoBehaviour
     {
         if (other.gameObject.tag == "bricks")
         {
-            GameObject b = Instantiate(brickDestroyer, node.transform.position, transform.rotation);
+            Instantiate(brickDestroyer, node.transform.position, transform.rotation);
             Destroy(this.gameObject);
         }
         if (other.gameObject.tag == "wall")

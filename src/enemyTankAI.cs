@@ -100,7 +100,7 @@ public class enemyTankAI : MonoBehaviour
         if (playerHealth <= 0)
         {
            
-            GameObject b = Instantiate(bustParticle, transform.position, Quaternion.identity);
+            Instantiate(bustParticle, transform.position, Quaternion.identity);
             GameManager.Instance.tankDestroyedTillNow += 1;
             GameManager.Instance.tankInanyLevel -= 1;
             Destroy(this.gameObject);
