@@ -88,10 +88,10 @@ static class Program
                     Console.WriteLine("enemy " + (health.Count + 1) + " comes in at " + enemy.transform.position);
                     health[enemy] = 100;
                 }
-                else if (was != enemy.playerHealth)
+                else if (was != enemy.health)
                 {
-                    Console.WriteLine("enemy hit: health " + enemy.playerHealth);
-                    health[enemy] = enemy.playerHealth;
+                    Console.WriteLine("enemy hit: health " + enemy.health);
+                    health[enemy] = enemy.health;
                 }
             }
             if (bricks != Bricks())

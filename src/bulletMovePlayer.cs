@@ -63,7 +63,7 @@ public class bulletMovePlayer : MonoBehaviour
             script = other.gameObject.GetComponent<enemyTankAI>();
             // A collision costs the enemy 10 health. A trigger hit costs 40 and also plays the
             // enemy's AudioSource.
-            script.playerHealth -= 10;
+            script.health -= 10;
            
             Destroy(this.gameObject);
         }
@@ -82,7 +82,7 @@ public class bulletMovePlayer : MonoBehaviour
         if (other.gameObject.tag == "enemy")
         {
             script = other.gameObject.GetComponent<enemyTankAI>();
-            script.playerHealth -= 40;
+            script.health -= 40;
             other.gameObject.GetComponent<AudioSource>().Play();
             Destroy(this.gameObject);
         }

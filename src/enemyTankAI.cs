@@ -15,7 +15,7 @@ public class enemyTankAI : MonoBehaviour
     /// <summary>
     /// Set to 100 in Start. Player bullets lower it by 10 on collision or 40 on trigger.
     /// </summary>
-    public int playerHealth;
+    public int health;
 
     public GameObject rightPoint,leftPoint,bustParticle;
 
@@ -45,7 +45,7 @@ public class enemyTankAI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        playerHealth = 100;
+        health = 100;
         waitForDirChange = 0;
         previousMoveDirection = moveDirectionEnum.none;
         currentMoveDirection = getCurrnetMoveDirection();
@@ -53,7 +53,7 @@ public class enemyTankAI : MonoBehaviour
         // Found by child index: child 5 of the tank, then the first child three levels down.
         // Reordering the prefab's children breaks both this lookup and healthBarCanvas.
         healthBar = gameObject.transform.GetChild(5).GetChild(0).GetChild(0).GetChild(0).GetComponent<Image>();
-        fillAmount = Map(playerHealth, 0, 100.0f, 0, 1.0f);
+        fillAmount = Map(health, 0, 100.0f, 0, 1.0f);
         customAudio = gameObject.GetComponent<AudioSource>();
         healthBarCanvas = gameObject.transform.GetChild(5).gameObject;
     }
@@ -97,7 +97,7 @@ public class enemyTankAI : MonoBehaviour
 
         // On death one particle spawns and both GameManager counters update once, because the
         // object is gone by the next frame.
-        if (playerHealth <= 0)
+        if (health <= 0)
         {
            
             Instantiate(bustParticle, transform.position, Quaternion.identity);
@@ -401,7 +401,7 @@ public class enemyTankAI : MonoBehaviour
     /// </summary>
     void setHealthBar()
     {
-        fillAmount = Map(playerHealth, 0, 100.0f, 0, 1.0f);
+        fillAmount = Map(health, 0, 100.0f, 0, 1.0f);
 
         if(healthBar.fillAmount != fillAmount)
         {

@@ -163,12 +163,12 @@ public class GameTests
         var prefab = Scenes.PlayerBullet();
         Spawn(prefab, 0, 0);
         Scenes.Frames(30);
-        Assert.Equal(60, enemy.GetComponent<enemyTankAI>().playerHealth);
+        Assert.Equal(60, enemy.GetComponent<enemyTankAI>().health);
         Assert.True(enemy.GetComponent<AudioSource>().isPlaying);
         prefab.GetComponent<Collider>().isTrigger = false;
         Spawn(prefab, enemy.transform.position.x, enemy.transform.position.y - 1.5f);
         Scenes.Frames(30);
-        Assert.Equal(50, enemy.GetComponent<enemyTankAI>().playerHealth);
+        Assert.Equal(50, enemy.GetComponent<enemyTankAI>().health);
         Scenes.Solid(Scenes.Make("wall", "wall", -4, 0), 1, 1);
         var bullet = Spawn(prefab, -2, 0, 90);
         Scenes.Frames(30);
@@ -247,7 +247,7 @@ public class GameTests
         var manager = Scenes.Level(0);
         Scenes.Frames(2);
         var enemy = Object.FindObjectsOfType<enemyTankAI>()[0];
-        enemy.playerHealth = 0;
+        enemy.health = 0;
         Scenes.Frames(1);
         Assert.False(Alive(enemy.gameObject));
         Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.gameObject.name == "bustParticle");
@@ -268,7 +268,7 @@ public class GameTests
             seen.UnionWith(enemies);
             foreach (var enemy in enemies.Where(e => frame > 5))
             {
-                enemy.playerHealth = 0;
+                enemy.health = 0;
             }
         }
         Assert.Equal(7, seen.Count);
