@@ -48,7 +48,7 @@ public class enemyTankAI : MonoBehaviour
         health = 100;
         waitForDirChange = 0;
         previousMoveDirection = moveDirectionEnum.none;
-        currentMoveDirection = getCurrnetMoveDirection();
+        currentMoveDirection = getCurrentMoveDirection();
         deltaTime = 0;
         // Found by child index: child 5 of the tank, then the first child three levels down.
         // Reordering the prefab's children breaks both this lookup and healthBarCanvas.
@@ -171,7 +171,7 @@ public class enemyTankAI : MonoBehaviour
     /// If any flag is true, the result is one of the four directions at random, whether or not that
     /// side is free. If all flags are false, the result is none.
     /// </summary>
-    moveDirectionEnum getCurrnetMoveDirection()
+    moveDirectionEnum getCurrentMoveDirection()
     {
 
       
@@ -295,10 +295,10 @@ public class enemyTankAI : MonoBehaviour
     {
         
 
-        if(getCurrnetMoveDirection() != previousMoveDirection)
+        if(getCurrentMoveDirection() != previousMoveDirection)
         {
             previousMoveDirection = currentMoveDirection;
-            currentMoveDirection = getCurrnetMoveDirection();
+            currentMoveDirection = getCurrentMoveDirection();
             waitForDirChange =  Time.time + delTime;
         }
 
