@@ -35,7 +35,7 @@ public class enemyTankAI : MonoBehaviour
 
     public GameObject bullet,player, bulletPoint,bulletPointTwo;
 
-    float deltaTime;
+    float nextShotTime;
 
     public GameObject cube;
 
@@ -49,7 +49,7 @@ public class enemyTankAI : MonoBehaviour
         waitForDirChange = 0;
         previousMoveDirection = moveDirectionEnum.none;
         currentMoveDirection = getCurrentMoveDirection();
-        deltaTime = 0;
+        nextShotTime = 0;
         // Found by child index: child 5 of the tank, then the first child three levels down.
         // Reordering the prefab's children breaks both this lookup and healthBarCanvas.
         healthBar = gameObject.transform.GetChild(5).GetChild(0).GetChild(0).GetChild(0).GetComponent<Image>();
@@ -363,9 +363,8 @@ public class enemyTankAI : MonoBehaviour
 
     public void GunShoot()
     {
-        // deltaTime holds the earliest next shot time, giving a 1.2 second cooldown. A shot at
-        // t=10 blocks further shots until after t=11.2.
-        if (deltaTime < Time.time)
+        // A 1.2 second cooldown: a shot at t=10 blocks further shots until after t=11.2.
+        if (nextShotTime < Time.time)
         {
            
 
@@ -391,7 +390,7 @@ public class enemyTankAI : MonoBehaviour
                 b.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
             }
 
-            deltaTime = Time.time + 1.2f;
+            nextShotTime = Time.time + 1.2f;
         }
     }
 
