@@ -2,19 +2,19 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Health bar test. Each B press takes 10 from hel, and the Image fill eases toward hel/100.
+/// Health bar test. Each B press takes 10 from health, and the Image fill eases toward health/100.
 /// </summary>
 public class temp : MonoBehaviour
 {
-    private Image thisObj;
+    private Image healthBar;
     private float fillamount;
-    private float hel = 100;
+    private float health = 100;
 
     // Start is called before the first frame update
     void Start()
     {
-        thisObj = gameObject.GetComponent<Image>();
-        fillamount = Map(hel, 0, 100.0f, 0, 1.0f);
+        healthBar = gameObject.GetComponent<Image>();
+        fillamount = Map(health, 0, 100.0f, 0, 1.0f);
     }
 
     // Update is called once per frame
@@ -22,18 +22,18 @@ public class temp : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.B))
         {
-            hel -= 10;
+            health -= 10;
         }
 
-        fillamount = Map(hel, 0, 100.0f, 0, 1.0f);
+        fillamount = Map(health, 0, 100.0f, 0, 1.0f);
 
         Debug.Log("** " + fillamount);
 
-         if (fillamount != thisObj.fillAmount)
+         if (fillamount != healthBar.fillAmount)
          {
              // A fixed factor of 0.1 closes 10% of the gap per frame, so the rate depends on frame
              // rate. Starting at 1.0 with a target of 0.9, the fill goes to 0.99, then 0.981.
-             thisObj.fillAmount = Mathf.Lerp(thisObj.fillAmount, fillamount, 0.1f);
+             healthBar.fillAmount = Mathf.Lerp(healthBar.fillAmount, fillamount, 0.1f);
          }
     }
 
